@@ -104,7 +104,7 @@ namespace DVB_S2
         }
 
         /// <summary>
-        /// Divides by 1.13 for index 0 and by 1.15 for every other index.
+        /// Inverse of SRBW_DVBC: divides by 1.13 for index 0, 1.15 for index 1 and 1.35 for every other index.
         /// </summary>
         public double BWSR_DVBC(string BandWidth, int RollOff)
         {
@@ -118,7 +118,7 @@ namespace DVB_S2
                     SymbolRate = (double)(double.Parse(BandWidth) / 1.15);
                     break;
                 default:
-                    SymbolRate = (double)(double.Parse(BandWidth) / 1.15);
+                    SymbolRate = (double)(double.Parse(BandWidth) / 1.35);
                     break;
             }
 
