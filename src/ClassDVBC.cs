@@ -21,19 +21,19 @@ namespace DVB_S2
                 switch (Mod)
                 {
                     case 0:
-                        SymbolRate = (double)(double.Parse(Bitrate) * 204.0 / 188.0 / 4.0);
+                        SymbolRate = double.Parse(Bitrate) * 204.0 / 188.0 / 4.0;
                         break;
                     case 1:
-                        SymbolRate = (double)(double.Parse(Bitrate) * 204.0 / 188.0 / 5.0);
+                        SymbolRate = double.Parse(Bitrate) * 204.0 / 188.0 / 5.0;
                         break;
                     case 2:
-                        SymbolRate = (double)(double.Parse(Bitrate) * 204.0 / 188.0 / 6.0);
+                        SymbolRate = double.Parse(Bitrate) * 204.0 / 188.0 / 6.0;
                         break;
                     case 3:
-                        SymbolRate = (double)(double.Parse(Bitrate) * 204.0 / 188.0 / 7.0);
+                        SymbolRate = double.Parse(Bitrate) * 204.0 / 188.0 / 7.0;
                         break;
                     case 4:
-                        SymbolRate = (double)(double.Parse(Bitrate) * 204.0 / 188.0 / 8.0);
+                        SymbolRate = double.Parse(Bitrate) * 204.0 / 188.0 / 8.0;
                         break;
                 }
             }
@@ -55,19 +55,19 @@ namespace DVB_S2
                 switch (Mod)
                 {
                     case 0:
-                        Bitrate = (double)(double.Parse(SymbolRate) * 188.0 / 204.0 * 4.0);
+                        Bitrate = double.Parse(SymbolRate) * 188.0 / 204.0 * 4.0;
                         break;
                     case 1:
-                        Bitrate = (double)(double.Parse(SymbolRate) * 188.0 / 204.0 * 5.0);
+                        Bitrate = double.Parse(SymbolRate) * 188.0 / 204.0 * 5.0;
                         break;
                     case 2:
-                        Bitrate = (double)(double.Parse(SymbolRate) * 188.0 / 204.0 * 6.0);
+                        Bitrate = double.Parse(SymbolRate) * 188.0 / 204.0 * 6.0;
                         break;
                     case 3:
-                        Bitrate = (double)(double.Parse(SymbolRate) * 188.0 / 204.0 * 7.0);
+                        Bitrate = double.Parse(SymbolRate) * 188.0 / 204.0 * 7.0;
                         break;
                     case 4:
-                        Bitrate = (double)(double.Parse(SymbolRate) * 188.0 / 204.0 * 8.0);
+                        Bitrate = double.Parse(SymbolRate) * 188.0 / 204.0 * 8.0;
                         break;
                 }
             }
@@ -89,13 +89,13 @@ namespace DVB_S2
             switch (RollOff)
             {
                 case 0:
-                    BandWidth = (double)(double.Parse(SymbolRate) * (1.13));
+                    BandWidth = double.Parse(SymbolRate) * 1.13;
                     break;
                 case 1:
-                    BandWidth = (double)(double.Parse(SymbolRate) * (1.15));
+                    BandWidth = double.Parse(SymbolRate) * 1.15;
                     break;
                 default:
-                    BandWidth = (double)(double.Parse(SymbolRate) * (1.35));
+                    BandWidth = double.Parse(SymbolRate) * 1.35;
                     break;
             }
 
@@ -112,13 +112,13 @@ namespace DVB_S2
             switch (RollOff)
             {
                 case 0:
-                    SymbolRate = (double)(double.Parse(BandWidth) / 1.13);
+                    SymbolRate = double.Parse(BandWidth) / 1.13;
                     break;
                 case 1:
-                    SymbolRate = (double)(double.Parse(BandWidth) / 1.15);
+                    SymbolRate = double.Parse(BandWidth) / 1.15;
                     break;
                 default:
-                    SymbolRate = (double)(double.Parse(BandWidth) / 1.35);
+                    SymbolRate = double.Parse(BandWidth) / 1.35;
                     break;
             }
 

@@ -22,19 +22,19 @@ namespace DVB_S2
                 switch (Fec)
                 {
                     case 0:
-                        SymbolRate = (double)(double.Parse(Bitrate) * 204.0 / 188.0 * 2.0 / 1.0 / (2));
+                        SymbolRate = double.Parse(Bitrate) * 204.0 / 188.0 * 2.0 / 1.0 / 2;
                         break;
                     case 1:
-                        SymbolRate = (double)(double.Parse(Bitrate) * 204.0 / 188.0 * 3.0 / 2.0 / (2));
+                        SymbolRate = double.Parse(Bitrate) * 204.0 / 188.0 * 3.0 / 2.0 / 2;
                         break;
                     case 2:
-                        SymbolRate = (double)(double.Parse(Bitrate) * 204.0 / 188.0 * 4.0 / 3.0 / (2));
+                        SymbolRate = double.Parse(Bitrate) * 204.0 / 188.0 * 4.0 / 3.0 / 2;
                         break;
                     case 3:
-                        SymbolRate = (double)(double.Parse(Bitrate) * 204.0 / 188.0 * 6.0 / 5.0 / (2));
+                        SymbolRate = double.Parse(Bitrate) * 204.0 / 188.0 * 6.0 / 5.0 / 2;
                         break;
                     case 4:
-                        SymbolRate = (double)(double.Parse(Bitrate) * 204.0 / 188.0 * 8.0 / 7.0 / (2));
+                        SymbolRate = double.Parse(Bitrate) * 204.0 / 188.0 * 8.0 / 7.0 / 2;
                         break;
                 }
             }
@@ -58,19 +58,19 @@ namespace DVB_S2
                 switch (Fec)
                 {
                     case 0:
-                        Bitrate = (double)(double.Parse(SymbolRate) * 188.0 / 204.0 * 1.0 / 2.0 * 2);
+                        Bitrate = double.Parse(SymbolRate) * 188.0 / 204.0 * 1.0 / 2.0 * 2;
                         break;
                     case 1:
-                        Bitrate = (double)(double.Parse(SymbolRate) * 188.0 / 204.0 * 2.0 / 3.0 * 2);
+                        Bitrate = double.Parse(SymbolRate) * 188.0 / 204.0 * 2.0 / 3.0 * 2;
                         break;
                     case 2:
-                        Bitrate = (double)(double.Parse(SymbolRate) * 188.0 / 204.0 * 3.0 / 4.0 * 2);
+                        Bitrate = double.Parse(SymbolRate) * 188.0 / 204.0 * 3.0 / 4.0 * 2;
                         break;
                     case 3:
-                        Bitrate = (double)(double.Parse(SymbolRate) * 188.0 / 204.0 * 5.0 / 6.0 * 2);
+                        Bitrate = double.Parse(SymbolRate) * 188.0 / 204.0 * 5.0 / 6.0 * 2;
                         break;
                     case 4:
-                        Bitrate = (double)(double.Parse(SymbolRate) * 188.0 / 204.0 * 7.0 / 8.0 * 2);
+                        Bitrate = double.Parse(SymbolRate) * 188.0 / 204.0 * 7.0 / 8.0 * 2;
                         break;
                 }
             }
@@ -93,28 +93,28 @@ namespace DVB_S2
             switch (RollOff)
             {
                 case 0:
-                    BandWidth = (double)(double.Parse(SymbolRate) * 1.05);
+                    BandWidth = double.Parse(SymbolRate) * 1.05;
                     break;
                 case 1:
-                    BandWidth = (double)(double.Parse(SymbolRate) * 1.10);
+                    BandWidth = double.Parse(SymbolRate) * 1.10;
                     break;
                 case 2:
-                    BandWidth = (double)(double.Parse(SymbolRate) * 1.15);
+                    BandWidth = double.Parse(SymbolRate) * 1.15;
                     break;
                 case 3:
-                    BandWidth = (double)(double.Parse(SymbolRate) * 1.20);
+                    BandWidth = double.Parse(SymbolRate) * 1.20;
                     break;
                 case 4:
-                    BandWidth = (double)(double.Parse(SymbolRate) * 1.25);
+                    BandWidth = double.Parse(SymbolRate) * 1.25;
                     break;
                 case 5:
-                    BandWidth = (double)(double.Parse(SymbolRate) * 1.30);
+                    BandWidth = double.Parse(SymbolRate) * 1.30;
                     break;
                 case 6:
-                    BandWidth = (double)(double.Parse(SymbolRate) * 1.35);
+                    BandWidth = double.Parse(SymbolRate) * 1.35;
                     break;
                 default:
-                    BandWidth = (double)(double.Parse(SymbolRate) * 1.35);
+                    BandWidth = double.Parse(SymbolRate) * 1.35;
                     break;
             }
 
@@ -131,28 +131,28 @@ namespace DVB_S2
             switch (RollOff)
             {
                 case 0:
-                    SymbolRate = (double)(double.Parse(BandWidth) / 1.05);
+                    SymbolRate = double.Parse(BandWidth) / 1.05;
                     break;
                 case 1:
-                    SymbolRate = (double)(double.Parse(BandWidth) / 1.10);
+                    SymbolRate = double.Parse(BandWidth) / 1.10;
                     break;
                 case 2:
-                    SymbolRate = (double)(double.Parse(BandWidth) / 1.15);
+                    SymbolRate = double.Parse(BandWidth) / 1.15;
                     break;
                 case 3:
-                    SymbolRate = (double)(double.Parse(BandWidth) / 1.20);
+                    SymbolRate = double.Parse(BandWidth) / 1.20;
                     break;
                 case 4:
-                    SymbolRate = (double)(double.Parse(BandWidth) / 1.25);
+                    SymbolRate = double.Parse(BandWidth) / 1.25;
                     break;
                 case 5:
-                    SymbolRate = (double)(double.Parse(BandWidth) / 1.30);
+                    SymbolRate = double.Parse(BandWidth) / 1.30;
                     break;
                 case 6:
-                    SymbolRate = (double)(double.Parse(BandWidth) / 1.35);
+                    SymbolRate = double.Parse(BandWidth) / 1.35;
                     break;
                 default:
-                    SymbolRate = (double)(double.Parse(BandWidth) / 1.35);
+                    SymbolRate = double.Parse(BandWidth) / 1.35;
                     break;
             }
 

@@ -124,7 +124,7 @@ namespace DVB_S2
 
                 // Modulation + 2 is the bits per symbol (QPSK 2 up to 32APSK 5). The 80 bits taken
                 // from Kbch are per-frame header overhead.
-                SymbolRate = (double)((double.Parse(Bitrate) * (64800.0 / modulo_trama_fisica) / ((Modulation + 2) * (kbchsize - 80))));
+                SymbolRate = double.Parse(Bitrate) * (64800.0 / modulo_trama_fisica) / ((Modulation + 2) * (kbchsize - 80));
             }
             catch (Exception ex)
             {
